@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
@@ -120,7 +119,7 @@ public class AIControler : MonoBehaviour
             // in-car value 4 reaches 2 units.
             if (VehiceController.isPlayerInCar)
             {
-                if ((GameController.Player.position - transform.position).sqrMagnitude < attackDistanceWhenPlayerInTheCar)
+                if ((Game.GameController.Player.position - transform.position).sqrMagnitude < attackDistanceWhenPlayerInTheCar)
                 {
                     AttackCar();
                     // Returning skips Move and the run/walk choice, so the zombie stands and
@@ -128,7 +127,7 @@ public class AIControler : MonoBehaviour
                     return;
                 }
             }
-            else if ((GameController.Player.position - transform.position).sqrMagnitude < attackDistance)
+            else if ((Game.GameController.Player.position - transform.position).sqrMagnitude < attackDistance)
             {
                 AttackPlayer();
                 return;
@@ -137,7 +136,7 @@ public class AIControler : MonoBehaviour
 
             // Also squared: runDistance 20 starts running within about 4.5 units. After a hit,
             // non-Zombie types keep running at any distance.
-            if ((GameController.Player.position - transform.position).sqrMagnitude < runDistance || activateRunAfterHit)
+            if ((Game.GameController.Player.position - transform.position).sqrMagnitude < runDistance || activateRunAfterHit)
             {
                 Run();
             }
@@ -226,13 +225,13 @@ public class AIControler : MonoBehaviour
     void AttackPlayer()
     {
         Attack();
-        GameController.ZombieHitsPlayer();
+        Game.GameController.ZombieHitsPlayer();
     }
 
     void AttackCar()
     {
         Attack();
-        GameController.ZombieHitsTheCar();
+        Game.GameController.ZombieHitsTheCar();
     }
 
     void AvoidObject()
@@ -269,7 +268,7 @@ public class AIControler : MonoBehaviour
             activateRunAfterHit = true;
 
         // Blood appears on screen only within about 3.9 units (squared distance 15).
-        if (Vector3.SqrMagnitude(transform.position - GameController.Player.position) < 15)
+        if (Vector3.SqrMagnitude(transform.position - Game.GameController.Player.position) < 15)
             Game.GameController.OpponentBloodOnScreenSystem.CreateRandomBlood();
 
         if (health > 0)
@@ -344,7 +343,7 @@ public class AIControler : MonoBehaviour
         // The radar marker is a separate object and would otherwise outlive the zombie.
         Destroy(radarPoint.gameObject);
         DeathEffect.SetActive(true);
-        GameController.AddPoints();
+        Game.GameController.AddPoints();
 
 
      
@@ -364,8 +363,8 @@ public class AIControler : MonoBehaviour
         if (ragdollReplace)
             if (ragdollReplace.GetComponent<Rigidbody>())
             {
-            }
         ragdollReplace.GetComponent<RagdollForce>().startingVelocity = hitVector;
+            }
         foreach (Transform child in dst.transform)
         {
             Transform curSrc = src.Find(child.name);

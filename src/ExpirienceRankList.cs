@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Soomla.Levelup;
 using Assets.Scripts.LevelScores;
 using System.Linq;
 using Assets.Scripts;

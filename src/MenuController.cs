@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts;
-using Assets.Scripts.Environment;
 using Assets.Scripts.LevelScores;
 using Assets.Scripts.Player;
 

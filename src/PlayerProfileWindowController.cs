@@ -62,7 +62,7 @@ public class PlayerProfileWindowController : MonoBehaviour {
     {
         DeleteAccountRequest deleteAccountRequest = new DeleteAccountRequest()
         {
-            GameName = PlayerSkillsPrefs.GameName,
+            GameName = GameInfo.GameName,
             UniqueGuid = PlayerSkillsPrefs.UniqueGuid
         };
 

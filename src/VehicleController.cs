@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -56,7 +55,7 @@ public class VehicleController : MonoBehaviour
         Car.GetComponent<Rigidbody>().drag = 0;
         Car.enabled = true;
         CarCamera.SetActive(true);
-        GameController.Player = Car.gameObject.transform;
+        Game.GameController.Player = Car.gameObject.transform;
     }
     public void GetOutTheCar()
     {
@@ -69,7 +68,7 @@ public class VehicleController : MonoBehaviour
         // High drag keeps the empty car from drifting. It is set to 0 while driving.
         Car.GetComponent<Rigidbody>().drag = 10;
         // Requires at least one FPSPlayer entry.
-        GameController.Player = FPSPlayer[0].transform;
+        Game.GameController.Player = FPSPlayer[0].transform;
     }
     public void ApplyDamage(int value)
     {

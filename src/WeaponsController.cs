@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Holds the four weapon references set in the inspector; nothing here reads or changes them.

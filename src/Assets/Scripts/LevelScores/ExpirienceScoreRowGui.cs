@@ -1,8 +1,6 @@
 using Assets.Scripts.Player;
 using UnityEngine;
 using UnityEngine.UI;
-using IconBox.Scripts;
-using SmartLocalization;
 
 namespace Assets.Scripts.LevelScores
 {

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class NightVisionController : MonoBehaviour
+{
+    public bool nightVisionActive;
+
+    public void SwitchNightVision()
+    {
+        nightVisionActive = !nightVisionActive;
+    }
+}
