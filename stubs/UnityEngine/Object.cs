@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -67,7 +68,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T();
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            var component = (Component)Activator.CreateInstance(componentType);
             component.gameObject = this;
             Components.Add(component);
             return component;
@@ -134,6 +140,15 @@ namespace UnityEngine
         {
             MethodInfo method = EngineLoop.FindMethod(GetType(), methodName);
             return StartCoroutine((IEnumerator)method.Invoke(this, null));
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>Every live component of the type, on active and inactive objects alike.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return EngineLoop.Objects.ToArray().SelectMany(o => o.Components.OfType<T>()).Where(c => !c.Destroyed).ToArray();
         }
     }
 
