@@ -229,7 +229,7 @@ public static class Scenes
         list.IsTopRanks = isTopRanks;
         list.Database = database;
         list.MoreRankingsController = moreRankings;
-        list.PlayerRankRows = Rows(name + "Row", 10, panel.transform, topBar);
+        list.PlayerRankRows = Rows(name + "Row", 15, panel.transform, topBar);
         return list;
     }
 
