@@ -57,6 +57,10 @@ public static class Program
         for (float elapsed = 0; elapsed < (scene.StartsWith("Game_") ? LongestRound : StepSeconds); elapsed += 0.5f)
         {
             EngineLoop.Run(0.5f);
+            var player = Scenes.Find<FPSPlayer>();
+            var zombie = Scenes.Find<AIControler>();
+            if (player != null && zombie != null)
+                Console.WriteLine("player hit points " + player.hitPoints + ", zombie " + zombie.transform.position + ", player " + player.transform.position);
             if (!_sceneHeld)
             {
                 Console.WriteLine("Scene " + Application.loadedLevelName + " is not in this build: stopping.");
