@@ -209,12 +209,12 @@ public class DailyReward : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the hours part is shown, not total hours, and nothing is zero-padded. For example, 1
-    /// day 2 h 5 m 3 s shows as "2:5:3".
+    /// Whole hours are shown, and nothing is zero-padded. For example, 1 day 2 h 5 m 3 s shows as
+    /// "26:5:3".
     /// </summary>
     private static string GetTimeFormat(TimeSpan time)
     {
-        return time.Hours + ":" + time.Minutes + ":" + time.Seconds;
+        return (int)time.TotalHours + ":" + time.Minutes + ":" + time.Seconds;
     }
         
 }

@@ -22,7 +22,7 @@ public class TopBarInfo : MonoBehaviour
     public ChooseNameWindowController ChooseNameWindowController;
     public PlayerProfileWindowController PlayerProfileWindowController;
 
-    public bool CanNameBeChandegd;
+    public bool CanNameBeChandegd = true;
     public bool ChangeWindowLock;
 
     private int _level;
