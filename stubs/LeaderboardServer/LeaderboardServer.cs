@@ -74,10 +74,19 @@ public class LeaderboardServer
                 reply = exception.Message;
             }
             var body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
+            try
+            {
+                // Each reply closes its connection, so no client sends on one the server dropped.
+                context.Response.KeepAlive = false;
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The connection or the listener closed meanwhile: the reply is dropped.
+            }
         }
     }
 
