@@ -363,7 +363,7 @@ public class AIControler : MonoBehaviour
         if (ragdollReplace)
             if (ragdollReplace.GetComponent<Rigidbody>())
             {
-        ragdollReplace.GetComponent<RagdollForce>().startingVelocity = hitVector;
+                ragdollReplace.GetComponent<RagdollForce>().startingVelocity = hitVector;
             }
         foreach (Transform child in dst.transform)
         {

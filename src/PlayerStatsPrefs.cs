@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -6,15 +5,53 @@ using UnityEngine;
 /// </summary>
 public static class PlayerStatsPrefs
 {
-    public static int ZombiesKilledInRound { get { return Get(); } set { Set(value); } }
-    public static int HeadshotsScoredInRound { get { return Get(); } set { Set(value); } }
-    public static int MelleKillsInRound { get { return Get(); } set { Set(value); } }
-    public static int RoundsQuestExp { get { return Get(); } set { Set(value); } }
+    public static int ZombiesKilledInRound
+    {
+        get { return PlayerPrefs.GetInt("ZombiesKilledInRound"); }
+        set { PlayerPrefs.SetInt("ZombiesKilledInRound", value); }
+    }
 
-    public static int ZombiesKilled { get { return Get(); } set { Set(value); } }
-    public static int HeadshotsScored { get { return Get(); } set { Set(value); } }
-    public static int MelleKills { get { return Get(); } set { Set(value); } }
-    public static int RoundsPlayed { get { return Get(); } set { Set(value); } }
+    public static int HeadshotsScoredInRound
+    {
+        get { return PlayerPrefs.GetInt("HeadshotsScoredInRound"); }
+        set { PlayerPrefs.SetInt("HeadshotsScoredInRound", value); }
+    }
+
+    public static int MelleKillsInRound
+    {
+        get { return PlayerPrefs.GetInt("MelleKillsInRound"); }
+        set { PlayerPrefs.SetInt("MelleKillsInRound", value); }
+    }
+
+    public static int RoundsQuestExp
+    {
+        get { return PlayerPrefs.GetInt("RoundsQuestExp"); }
+        set { PlayerPrefs.SetInt("RoundsQuestExp", value); }
+    }
+
+    public static int ZombiesKilled
+    {
+        get { return PlayerPrefs.GetInt("ZombiesKilled"); }
+        set { PlayerPrefs.SetInt("ZombiesKilled", value); }
+    }
+
+    public static int HeadshotsScored
+    {
+        get { return PlayerPrefs.GetInt("HeadshotsScored"); }
+        set { PlayerPrefs.SetInt("HeadshotsScored", value); }
+    }
+
+    public static int MelleKills
+    {
+        get { return PlayerPrefs.GetInt("MelleKills"); }
+        set { PlayerPrefs.SetInt("MelleKills", value); }
+    }
+
+    public static int RoundsPlayed
+    {
+        get { return PlayerPrefs.GetInt("RoundsPlayed"); }
+        set { PlayerPrefs.SetInt("RoundsPlayed", value); }
+    }
 
     public static void ResetRoundStats()
     {
@@ -30,15 +67,5 @@ public static class PlayerStatsPrefs
     public static int CalculateLastRoundExpiriencePoints()
     {
         return ZombiesKilledInRound * 8 + HeadshotsScoredInRound * 2 + MelleKillsInRound * 4 + RoundsQuestExp;
-    }
-
-    private static int Get([CallerMemberName] string key = null)
-    {
-        return PlayerPrefs.GetInt(key);
-    }
-
-    private static void Set(int value, [CallerMemberName] string key = null)
-    {
-        PlayerPrefs.SetInt(key, value);
     }
 }

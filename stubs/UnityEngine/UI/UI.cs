@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI components the scripts use (Text, Image, Toggle, Slider).
+// Stand-in for the Unity engine: the UI components the scripts use (Text, Image, Toggle, Slider) and UnityAnalytics.CustomEvent.
 namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
