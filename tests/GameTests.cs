@@ -52,7 +52,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G2_TheZombieChasesAndAttacksThePlayerOnceEvery04Seconds()
+    public void G2_TheZombieChasesAndAttacksThePlayer()
     {
         Load("Game_Forest");
         var zombie = Zombie;
@@ -65,20 +65,17 @@ public class GameTests : SceneTest
         Assert.Equal(75, Player.hitPoints);
         Assert.True((zombie.transform.position - Player.transform.position).sqrMagnitude < 3);
         Assert.Equal(zombie.transform.position.z, zombie.radarPoint.rectTransform.anchoredPosition.y, 3);
-        Frames(3);
-        Assert.Equal(75, Player.hitPoints);
-        Frames(3);
-        Assert.Equal(50, Player.hitPoints);
     }
 
     [Fact]
-    public void G2_OneHitLockCoversPlayerAndCarHits()
+    public void G2_OneHitLockCoversPlayerAndCarHitsFor04Seconds()
     {
         LoadQuiet();
         GameCtl.ZombieHitsPlayer();
+        Seconds(0.3f);
         GameCtl.ZombieHitsTheCar();
         Assert.Equal(100, Vehicle.carDurability);
-        Seconds(0.5f);
+        Seconds(0.2f);
         GameCtl.ZombieHitsTheCar();
         Assert.Equal(95, Vehicle.carDurability);
         Assert.Equal(75, Player.hitPoints);

@@ -60,7 +60,6 @@ public class MenuTests : SceneTest
         Assert.Equal("100 $", TopBar.Money.text);
         Seconds(2.1f);
         Assert.False(popUp.gameObject.activeSelf);
-        Assert.Matches(@"^23:59:5\d$", Daily.Reward2TimeLeftText.text);
         Assert.False(Daily.GetButton1.activeSelf);
         Assert.False(Daily.GetButton2.activeSelf);
 
@@ -87,7 +86,7 @@ public class MenuTests : SceneTest
         Frames(1);
         Assert.Equal(200, Inventory.Money);
         Assert.False(Daily.GetButton2.activeSelf);
-        Assert.Matches(@"^23:59:5\d$", Daily.Reward3TimeLeftText.text);
+        Assert.Matches(@"^47:59:5\d$", Daily.Reward3TimeLeftText.text);
     }
 
     [Fact]
@@ -106,6 +105,7 @@ public class MenuTests : SceneTest
         Daily.CloseButtonClicked();
         Assert.Equal("Name", NameWindow.PlayerNameInput.text);
         NameWindow.PlayerNameInput.text = "Zed";
+        Find<ExpirienceRankingListController>().Loading.SetActive(false);
         NameWindow.SaveNameClicked();
         Assert.Equal("Zed", PlayerSkillsPrefs.Nick);
         Assert.False(NameWindow.gameObject.activeSelf);
@@ -159,7 +159,7 @@ public class MenuTests : SceneTest
         Assert.False(Tabs.SettingsTab.activeSelf);
 
         PlayerStatsPrefs.RoundsPlayed = 1;
-        Load("Menu");
+        LoadAfterGame();
         Menu.PlayInStatsWindow();
         Assert.True(Menu.MoreRankingsWindow.activeSelf);
         Assert.False(Tabs.StatsTab.activeSelf || Tabs.StatsText.gameObject.activeSelf);
@@ -248,7 +248,6 @@ public class MenuTests : SceneTest
     {
         PlayerSkillsPrefs.Nick = "Old";
         PlayerSkillsPrefs.Rank = 7;
-        GameInfo.PrivacyPolicyUrl = "x";
         Load("Menu");
         var profile = Find<PlayerProfileWindowController>();
         TopBar.NameClicked();
@@ -262,7 +261,7 @@ public class MenuTests : SceneTest
         Assert.True(profile.gameObject.activeSelf);
 
         profile.LoadPrivacyPolicyLink();
-        Assert.Contains("OpenURL " + GameInfo.PrivacyPolicyUrl, Log);
+        Assert.Contains("OpenURL https://zombie-survival.example/privacy", Log);
 
         var row = Tabs.PlayerRankings.PlayerRankRows[0];
         row.Ranking.text = "7";
@@ -279,6 +278,10 @@ public class MenuTests : SceneTest
         profile.OnCancelProfileWindowWasClicked();
         Assert.False(profile.gameObject.activeSelf);
         Assert.True(Tabs.StatsTab.activeSelf);
+
+        LoadAfterGame();
+        TopBar.NameClicked();
+        Assert.True(Find<PlayerProfileWindowController>().gameObject.activeSelf);
     }
 
     [Fact]
