@@ -143,9 +143,8 @@ public class GameController : MonoBehaviour
 		{
 			foreach (WeaponBehavior weaponBehavior in WeponList)
 			{
-				// Writes each weapon's ammo field, melee ones included; bulletsLeft is not
-				// written.
-				Assets.STORE.Inventory.SetAmmoNumberForWepon(weaponBehavior.WeaponType, weaponBehavior.ammo);
+				// Writes each weapon's reserve and clip rounds together, melee ones included.
+				Assets.STORE.Inventory.SetAmmoNumberForWepon(weaponBehavior.WeaponType, weaponBehavior.ammo + weaponBehavior.bulletsLeft);
 			}
 
 			IsGameRunning = false;

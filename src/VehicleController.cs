@@ -72,12 +72,13 @@ public class VehicleController : MonoBehaviour
     }
     public void ApplyDamage(int value)
     {
-        carDurability -= value;
+        carDurability = Mathf.Max(carDurability - value, 0);
         UpdateProgressBar(CarDurablility, carDurability);
         if (carDurability <= 0)
         {
-            // This runs the full exit sequence whether or not the player is in the car.
-            GetOutTheCarButtonClicked();
+            if (isPlayerInCar)
+                GetOutTheCarButtonClicked();
+            GetIntoTheCarButton.SetActive(false);
             Fire.SetActive(true);
         }
     }
@@ -96,8 +97,7 @@ public class VehicleController : MonoBehaviour
     }
     void UpdateProgressBar(Image imageBar, int value)
     {
-        // Width and x offset both scale with durability. A value of 100 gives width 1950 and x 84,
-        // and negative durability gives negative values.
+        // Width and x offset both scale with durability. A value of 100 gives width 1950 and x 84.
         imageBar.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, value * 19.5f);
 
         imageBar.rectTransform.anchoredPosition = new Vector2(value * 0.84f, imageBar.rectTransform.anchoredPosition.y);

@@ -44,7 +44,7 @@ public class GameTests : SceneTest
         weapons[WeaponType.AK47].ammo = 4;
         Cursor.visible = false;
         GameCtl.GameOver();
-        Assert.Equal(4, Inventory.GetAmmoNumberForWeponType(WeaponType.AK47));
+        Assert.Equal(34, Inventory.GetAmmoNumberForWeponType(WeaponType.AK47));
         Assert.True(Cursor.visible);
         Frames(2);
         Assert.Equal("Menu", Application.loadedLevelName);
@@ -204,6 +204,14 @@ public class GameTests : SceneTest
         Find<CarSmashController>().gameObject.SendMessage("OnTriggerEnter", zombie.GetComponent<CharacterController>());
         Assert.Equal(1, PlayerStatsPrefs.ZombiesKilledInRound);
         Assert.Equal(98, Vehicle.carDurability);
+
+        Vehicle.carDurability = 2;
+        Vehicle.CloseTheCarEvent.gameObject.SendMessage("OnTriggerEnter", PlayerCollider);
+        Player.transform.position = new Vector3(5, 0, 5);
+        Vehicle.ApplyDamage(2);
+        Assert.Equal(new Vector3(5, 0, 5), Player.transform.position);
+        Assert.True(Vehicle.Fire.activeSelf);
+        Assert.False(Vehicle.GetIntoTheCarButton.activeSelf);
         Assert.False(zombie.GetComponent<CharacterController>().enabled);
         Seconds(3);
         Assert.False(zombie);
