@@ -56,6 +56,7 @@ public class LeaderboardTests : SceneTest
         Assert.True(topBar.RankingArrow.gameObject.activeSelf);
         Assert.Same(topBar.RankDownSprite, topBar.RankingArrow.sprite);
         Assert.Equal("Bob", shortList.Rows[2].Name.text);
+        Assert.True(shortList.Rows[2].gameObject.activeSelf);
         Assert.Same(topBar.RankDownSprite, shortList.Rows[2].RankingArrow.GetComponent<UnityEngine.UI.Image>().sprite);
     }
 
@@ -74,6 +75,16 @@ public class LeaderboardTests : SceneTest
         Assert.Equal("3", tabs.PlayerRankings.PlayerRankRows[0].Ranking.text);
         Assert.Equal("17", tabs.PlayerRankings.PlayerRankRows[14].Ranking.text);
         Assert.Equal(tabs.PlayerRankings.PlayerRankRows[14].CurrentRecordColor, tabs.PlayerRankings.PlayerRankRows[14].Name.color);
+    }
+
+    [Fact]
+    public void M8_WithNoServerTheShortListEndsLoadingEmpty()
+    {
+        LoadAs("Bob", 10);
+        var shortList = Find<ExpirienceRankingListController>();
+        RunUntil(() => !shortList.Loading.activeSelf);
+        Assert.DoesNotContain(shortList.Rows, row => row.gameObject.activeSelf);
+        Assert.Equal(string.Empty, Find<TopBarInfo>().Rank.text);
     }
 
     [Fact]
@@ -120,8 +131,6 @@ public class LeaderboardTests : SceneTest
     [Fact]
     public void M14_TheIosClientRaisesEachEventWithTheServersData()
     {
-        StartServer();
-        SaveOther("Ann", 1000);
         var repository = new GameObject("Repository").AddComponent<ExpirienceScoresRepositoryForIos>();
         string url = Scenes.LevelScoresApiUrl;
         var results = new List<object>();
@@ -133,12 +142,15 @@ public class LeaderboardTests : SceneTest
         string nick = "Q\"uo\\te";
         var record = new PlayerRankingRow { Nick = nick, UniqueGuid = "GuidQ", InstalledGameVersion = "1.0", ExpiriencePoints = 50 };
         repository.SaveAndDowloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
+        StartServer();
+        SaveOther("Ann", 1000);
+        repository.SaveAndDowloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
         repository.GetTopPlayers(url + "/GetTopPlayers", JsonRequestsFactory.GetTopPlayersRequestJson("ZombieSurvival", 15));
         repository.GetPlayerSourandings(url + "/GetSourandingsForPlayer", JsonRequestsFactory.GetPlayerSournadingsRequestJson("ZombieSurvival", "GuidQ", 15));
         var deletion = new DeleteAccountRequest { UniqueGuid = "GuidQ", GameName = "ZombieSurvival" };
         repository.DeleteAccount(url + "/DeleteAccount", JsonRequestsFactory.GetDeleteAccountRequestJson(deletion));
         repository.DeleteAccount(url + "/DeleteAccount", JsonRequestsFactory.GetDeleteAccountRequestJson(deletion));
-        Assert.Equal(new object[] { "Ann," + nick + "@1", 2, 2, true, false }, results);
+        Assert.Equal(new object[] { "@-1", "Ann," + nick + "@1", 2, 2, true, false }, results);
     }
 
     [Fact]

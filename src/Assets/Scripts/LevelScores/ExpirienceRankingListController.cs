@@ -60,8 +60,9 @@ namespace Assets.Scripts.LevelScores
                 row.SetColor(ScoresLabelColor);    
             }
 
-            // Only indexes 1 to 4 are highlighted; index 0 and 5 and higher keep the normal color.
-            if(currentRecordIndex > 0 && currentRecordIndex < 5)
+            // Only indexes 0 to 4 are highlighted; -1 (player not in the list) and 5 and higher keep
+            // the normal color.
+            if(currentRecordIndex >= 0 && currentRecordIndex < 5)
             {
                 Rows[currentRecordIndex].SetColor(CurrentScoreLabelColor);
             }
@@ -78,8 +79,9 @@ namespace Assets.Scripts.LevelScores
         private void UpdateRankingListView(List<PlayerRankingRow> scoreList, int currentRecordIndex)
         {
             Debug.Log("<color=blue> UPDATE SHORT LIST </color>");
-            // Assumes the index points inside the returned list.
-            TopBarInfo.SetRankLabel(scoreList[currentRecordIndex].Ranking);
+            // The index is -1 when the current player is not in the returned list.
+            if (currentRecordIndex >= 0)
+                TopBarInfo.SetRankLabel(scoreList[currentRecordIndex].Ranking);
 
             // Rows past the returned count are hidden only in this case; above index 5 the list
             // must fill every row.
@@ -87,6 +89,7 @@ namespace Assets.Scripts.LevelScores
             {
                 for (int i = 0; i < scoreList.Count; i++)
                 {
+                    Rows[i].EnableRow();
                     Rows[i].SetScoreRow(scoreList[i]);
                 }
 
@@ -99,6 +102,7 @@ namespace Assets.Scripts.LevelScores
             {
                 for (int i = 0; i < scoreList.Count; i++)
                 {
+                     Rows[i].EnableRow();
                      Rows[i].SetScoreRow(scoreList[i]);
                 }
             }

@@ -37,12 +37,19 @@ namespace Assets._AGame.LevelScores
             // never hear back sooner than that.
             yield return new WaitForSeconds(3f);
 
+            // A failed request is reported as an empty list without the current player.
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                if (OnScoresSavedAndDownloaded != null) OnScoresSavedAndDownloaded(new List<PlayerRankingRow>(), -1);
+                yield break;
+            }
+
             string jsonString = www.text;
             ExpirienceRankingsInfo scoreInfo = ShortRankingListHelper.JsonToScoreInfo(jsonString);
             List<PlayerRankingRow> scoreList = ShortRankingListHelper.BuildScoreList(scoreInfo);
-            // FindIndex gives -1 when the current player's Id is not in the list, and subscribers
-            // must accept that value.
-            int currentRecordIndex = scoreList.FindIndex(x => x.Id == scoreInfo.CurrentPlayer.Id);
+            // FindIndex gives -1 when the reply has no current player or its Id is not in the list,
+            // and subscribers must accept that value.
+            int currentRecordIndex = scoreList.FindIndex(x => scoreInfo.CurrentPlayer != null && x.Id == scoreInfo.CurrentPlayer.Id);
 
             if (OnScoresSavedAndDownloaded != null)
             {

@@ -30,8 +30,8 @@ namespace Assets._AGame.LevelScores
         }
 
         /// <summary>
-        /// A null response means the request failed. The failure is logged and no event is raised,
-        /// so listeners wait forever.
+        /// A null response means the request failed. The failure is logged and reported as an empty
+        /// list without the current player.
         /// </summary>
         public void OnSaveAndDownloadResponseRecived(HTTPRequest originalRequest, HTTPResponse response)
         {
@@ -39,6 +39,7 @@ namespace Assets._AGame.LevelScores
             {
                 Debug.Log(originalRequest.Exception.Message);
                 Debug.Log("SaveAndDownload Response Was Empty");
+                if (OnScoresSavedAndDownloaded != null) OnScoresSavedAndDownloaded(new List<PlayerRankingRow>(), -1);
                 return;
             }
             // This path does not check IsSuccess, so an error page's body is parsed as a ranking
@@ -46,8 +47,8 @@ namespace Assets._AGame.LevelScores
             string jsonString = response.DataAsText;
             ExpirienceRankingsInfo scoreInfo = ShortRankingListHelper.JsonToScoreInfo(jsonString);
             List<PlayerRankingRow> scoreList = ShortRankingListHelper.BuildScoreList(scoreInfo);
-            // The result is -1 when the current player is missing from the list.
-            int currentRecordIndex = scoreList.FindIndex(x => x.Id == scoreInfo.CurrentPlayer.Id);
+            // The result is -1 when the current player is missing from the reply or the list.
+            int currentRecordIndex = scoreList.FindIndex(x => scoreInfo.CurrentPlayer != null && x.Id == scoreInfo.CurrentPlayer.Id);
 
             if (OnScoresSavedAndDownloaded != null)
             {
