@@ -68,6 +68,7 @@ public class PlayerProfileWindowController : MonoBehaviour {
 
         // The result comes back through OnAccountDeleted with a success flag.
         ExpirienceDatabase.DeleteAccount(deleteAccountRequest);
+        ExpirienceDatabase.OnAccountDeleted -= ExpirienceDatabase_OnAccountDeleted;
         ExpirienceDatabase.OnAccountDeleted += ExpirienceDatabase_OnAccountDeleted;
         DeleteAccountConfirmationWidow.SetActive(false);
         // The progress window stays open until the handler shows the success or failure message.

@@ -38,6 +38,8 @@ namespace Assets.Scripts.LevelScores
             }
             else
             {
+                if (RankingArrow != null)
+                    RankingArrow.SetActive(false);
                 SetColor(NormalRecordColor);
             }
 
