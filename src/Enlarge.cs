@@ -29,8 +29,8 @@ public class Enlarge : MonoBehaviour {
 	}
 	
 	void Update(){
-		// Idle until Start or StartEnlarge has fetched the Text.
-		if (text) {
+		// Idle until Start or StartEnlarge has fetched the Text, and while the enlargeAfter delay runs.
+		if (text && !IsInvoking("EnlargeText")) {
 			if(text.fontSize > originalFontSize){
 				// Shrinks at 0.5 × 50 = 25 points per second, so an extra 20 points takes 0.8
 				// seconds.

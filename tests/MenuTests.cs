@@ -327,6 +327,14 @@ public class MenuTests : SceneTest
         Assert.Equal(new[] { 4, 4, 4, 3 }, new[] { PlayerSkillsPrefs.ShootAccuracy, PlayerSkillsPrefs.AttackResistance,
             PlayerSkillsPrefs.MovingSpeed, PlayerSkillsPrefs.SkillPoints });
         Assert.Equal("3 p", skills.SkillPointsText.text);
+
+        var enlarge = TopBar.Level.GetComponent<Enlarge>();
+        enlarge.enlargeAfter = 1;
+        enlarge.StartEnlarge();
+        Seconds(0.5f);
+        Assert.Equal(34, TopBar.Level.fontSize);
+        Seconds(2);
+        Assert.Equal(14, TopBar.Level.fontSize);
     }
 
     [Fact]

@@ -130,6 +130,11 @@ namespace UnityEngine
             EngineLoop.ScheduleInvoke(this, methodName, time);
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.IsInvoking(this, methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             EngineLoop.StartCoroutine(this, routine);
