@@ -141,12 +141,12 @@ public class LeaderboardTests : SceneTest
 
         string nick = "Q\"uo\\te";
         var record = new PlayerRankingRow { Nick = nick, UniqueGuid = "GuidQ", InstalledGameVersion = "1.0", ExpiriencePoints = 50 };
-        repository.SaveAndDowloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
+        repository.SaveAndDownloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
         StartServer();
         SaveOther("Ann", 1000);
-        repository.SaveAndDowloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
+        repository.SaveAndDownloadForIos(url + "/SaveScore", JsonRequestsFactory.GetSaveAndDownloadRequestJson(record, "ZombieSurvival"));
         repository.GetTopPlayers(url + "/GetTopPlayers", JsonRequestsFactory.GetTopPlayersRequestJson("ZombieSurvival", 15));
-        repository.GetPlayerSourandings(url + "/GetSourandingsForPlayer", JsonRequestsFactory.GetPlayerSournadingsRequestJson("ZombieSurvival", "GuidQ", 15));
+        repository.GetPlayerSourandings(url + "/GetSourandingsForPlayer", JsonRequestsFactory.GetPlayerSourandingsRequestJson("ZombieSurvival", "GuidQ", 15));
         var deletion = new DeleteAccountRequest { UniqueGuid = "GuidQ", GameName = "ZombieSurvival" };
         repository.DeleteAccount(url + "/DeleteAccount", JsonRequestsFactory.GetDeleteAccountRequestJson(deletion));
         repository.DeleteAccount(url + "/DeleteAccount", JsonRequestsFactory.GetDeleteAccountRequestJson(deletion));

@@ -81,7 +81,7 @@ namespace Assets.Scripts.LevelScores
                 var url = LevelScoresApiUrl + "/GetSourandingsForPlayer";
                 // Surroundings are looked up by this player's UniqueGuid, with the same 15 as the
                 // top list.
-                var json = JsonRequestsFactory.GetPlayerSournadingsRequestJson(GameInfo.GameName,PlayerSkillsPrefs.UniqueGuid,15);
+                var json = JsonRequestsFactory.GetPlayerSourandingsRequestJson(GameInfo.GameName,PlayerSkillsPrefs.UniqueGuid,15);
                 ExpirienceScoresRepository.GetPlayerRankSouranding(url, json);
             }
             catch (Exception ex)

@@ -22,14 +22,14 @@ namespace Assets._AGame.LevelScores
 
         public void SaveAndDownload(string endpoint, string input)
         {
-            StartCoroutine(SaveAndDowload(endpoint, input));
+            StartCoroutine(SaveAndDownloadCoroutine(endpoint, input));
         }
 
         /// <summary>
         /// Posts the player's record and raises OnScoresSavedAndDownloaded with the short ranking
         /// list and the index of the current player in it.
         /// </summary>
-        IEnumerator SaveAndDowload(string endpoint, string input)
+        IEnumerator SaveAndDownloadCoroutine(string endpoint, string input)
         {
             WWW www = BuildWwwRequest(input, endpoint);
             yield return www;
@@ -64,10 +64,10 @@ namespace Assets._AGame.LevelScores
         /// </summary>
         public void GetTopPlayers(string endpoint, string input)
         {
-            StartCoroutine(GetTopPlayersCourutine(endpoint, input));
+            StartCoroutine(GetTopPlayersCoroutine(endpoint, input));
         }
 
-        IEnumerator GetTopPlayersCourutine(string endpoint, string input)
+        IEnumerator GetTopPlayersCoroutine(string endpoint, string input)
         {
             WWW www = BuildWwwRequest(input, endpoint);
             yield return www;
@@ -118,14 +118,14 @@ namespace Assets._AGame.LevelScores
 
         public  void DeleteAccount(string endpoint, string input)
         {
-            StartCoroutine(DeleteAccountCourtine(endpoint, input));
+            StartCoroutine(DeleteAccountCoroutine(endpoint, input));
         }
 
         /// <summary>
         /// Polls the request once per frame for up to 60 seconds of summed frame time, then gives
         /// up and reports failure.
         /// </summary>
-        IEnumerator DeleteAccountCourtine(string endpoint, string input)
+        IEnumerator DeleteAccountCoroutine(string endpoint, string input)
         {
             WWW www = BuildWwwRequest(input, endpoint);
             float timeOut = 60f;

@@ -19,7 +19,7 @@ namespace Assets._AGame.LevelScores
         public event OnGetPlayerSourandingsFinnishedDelegate OnGetPlayerSourandingsFinnished;
         public event OnAccountDeletedDelegate OnAccountDeletedFromRepository;
 
-        public void SaveAndDowloadForIos(string endpoint, string input)
+        public void SaveAndDownloadForIos(string endpoint, string input)
         {
             var e = new UTF8Encoding();
             // The Uri constructor throws on a malformed endpoint before any request is sent.

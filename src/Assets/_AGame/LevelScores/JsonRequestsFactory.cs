@@ -21,7 +21,7 @@ namespace Assets._AGame.LevelScores
             Debug.Log("GetTopPlayers" + resp);
             return resp;
         }
-        public static string GetPlayerSournadingsRequestJson(string gameName, string uniqueGuid, int amount)
+        public static string GetPlayerSourandingsRequestJson(string gameName, string uniqueGuid, int amount)
         {
             var builder = new StringBuilder();
             builder.Append("{\"UniqueGuid\":\"");
