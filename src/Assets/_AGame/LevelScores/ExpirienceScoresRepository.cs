@@ -167,11 +167,10 @@ namespace Assets._AGame.LevelScores
             }
             else
             {
-                bool resp;
-                bool success = bool.TryParse(www.text, out resp);
-                if (success)
+                bool deleted;
+                if (bool.TryParse(www.text, out deleted))
                 {
-                    OnAccountDeletedFromRepository(resp);
+                    OnAccountDeletedFromRepository(deleted);
                 }
                 else
                 {
@@ -190,8 +189,7 @@ namespace Assets._AGame.LevelScores
             var headers = new Dictionary<string, string>();
             headers.Add("Content-Type", "application/json");
             var body = Encoding.UTF8.GetBytes(jsonInput);
-            var www = new WWW(url, body, headers);
-            return www;
+            return new WWW(url, body, headers);
         }
     }
 }

@@ -21,11 +21,10 @@ namespace Assets._AGame.LevelScores
 
         public void SaveAndDownloadForIos(string endpoint, string input)
         {
-            var e = new UTF8Encoding();
             // The Uri constructor throws on a malformed endpoint before any request is sent.
             var request = new HTTPRequest(new Uri(endpoint), HTTPMethods.Post, OnSaveAndDownloadResponseRecived);
             request.SetHeader("Content-Type", "application/json; charset=UTF-8");
-            request.RawData = e.GetBytes(input);
+            request.RawData = Encoding.UTF8.GetBytes(input);
             request.Send();
         }
 
@@ -58,11 +57,9 @@ namespace Assets._AGame.LevelScores
 
         public void GetTopPlayers(string endpoint, string input)
         {
-            var e = new UTF8Encoding();
-
             var request = new HTTPRequest(new Uri(endpoint), HTTPMethods.Post, OnGetTopPlayersResponseRecived);
             request.SetHeader("Content-Type", "application/json; charset=UTF-8");
-            request.RawData = e.GetBytes(input);
+            request.RawData = Encoding.UTF8.GetBytes(input);
             Debug.Log("Send request GetTopPlayers");
             request.Send();
         }
@@ -89,11 +86,9 @@ namespace Assets._AGame.LevelScores
 
         public void GetPlayerSourandings(string endpoint, string input)
         {
-            var e = new UTF8Encoding();
-
             var request = new HTTPRequest(new Uri(endpoint), HTTPMethods.Post, OnGetPlayerSourandingsResponseRecieved);
             request.SetHeader("Content-Type", "application/json; charset=UTF-8");
-            request.RawData = e.GetBytes(input);
+            request.RawData = Encoding.UTF8.GetBytes(input);
             // This log message reuses the GetTopPlayers text even though the request is for player
             // surroundings.
             Debug.Log("Send request GetTopPlayers");
@@ -120,11 +115,9 @@ namespace Assets._AGame.LevelScores
 
         public void DeleteAccount(string endpoint, string input)
         {
-            var e = new UTF8Encoding();
-
             var request = new HTTPRequest(new Uri(endpoint), HTTPMethods.Post, OnAccountDeletedResponseRecived);
             request.SetHeader("Content-Type", "application/json; charset=UTF-8");
-            request.RawData = e.GetBytes(input);
+            request.RawData = Encoding.UTF8.GetBytes(input);
             request.Send();
         }
 
@@ -143,11 +136,10 @@ namespace Assets._AGame.LevelScores
             }
             else
             {
-                bool resp;
-                bool success = bool.TryParse(response.DataAsText, out resp);
-                if (success)
+                bool deleted;
+                if (bool.TryParse(response.DataAsText, out deleted))
                 {
-                    OnAccountDeletedFromRepository(resp);
+                    OnAccountDeletedFromRepository(deleted);
                 }
                 else
                 {

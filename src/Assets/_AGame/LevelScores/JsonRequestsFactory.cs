@@ -71,8 +71,7 @@ namespace Assets._AGame.LevelScores
             builder.Append("\"");
             builder.Append("}");
 
-            var resp = builder.ToString();
-            return resp;
+            return builder.ToString();
         }
 
         /// <summary>

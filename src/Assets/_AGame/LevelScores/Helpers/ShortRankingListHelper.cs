@@ -15,26 +15,12 @@ namespace Assets._AGame.LevelScores.Helpers
             var jsonObject = new JSONObject(json);
 
             // A missing field gives null, which GetScoreRecordFromJson turns into a null row.
-            var first = jsonObject.GetField("FirstPlayer");
-            var secong = jsonObject.GetField("SecondPlayer");
-            var third = jsonObject.GetField("ThirdPlayer");
-            var before = jsonObject.GetField("BeforePlayer");
-            var current = jsonObject.GetField("CurrentPlayer");
-            var after = jsonObject.GetField("AfterPlayer");
-
-            var firstScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(first);
-            var secondScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(secong);
-            var thirdScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(third);
-            var beforeScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(before);
-            var curretnScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(current);
-            var afterScorePlayer = ScoresJsonConverter.GetScoreRecordFromJson(after);
-
-            resp.FirstPlayer = firstScorePlayer;
-            resp.SecondPlayer = secondScorePlayer;
-            resp.ThirdPlayer = thirdScorePlayer;
-            resp.BeforePlayer = beforeScorePlayer;
-            resp.CurrentPlayer = curretnScorePlayer;
-            resp.AfterPlayer = afterScorePlayer;
+            resp.FirstPlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("FirstPlayer"));
+            resp.SecondPlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("SecondPlayer"));
+            resp.ThirdPlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("ThirdPlayer"));
+            resp.BeforePlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("BeforePlayer"));
+            resp.CurrentPlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("CurrentPlayer"));
+            resp.AfterPlayer = ScoresJsonConverter.GetScoreRecordFromJson(jsonObject.GetField("AfterPlayer"));
 
             return resp;
         }
@@ -72,9 +58,7 @@ namespace Assets._AGame.LevelScores.Helpers
 
             // For example, slots ranked 1, 2, 3, 41, 43 and current 42 come out ordered 1, 2, 3,
             // 41, 42, 43.
-            var sorteds = distinctPlayers.OrderBy(record => record.Ranking);
-
-            return sorteds.ToList();
+            return distinctPlayers.OrderBy(record => record.Ranking).ToList();
         }
     }
 }
