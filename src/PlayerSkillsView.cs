@@ -32,7 +32,6 @@ public class PlayerSkillsView : MonoBehaviour
     public Text SkillPointsText;
 
     public Color StartColor;
-    private Color _tempColor;
     private int _valueToAddToExperiencePoints;
 
     public TopBarInfo topBarInfo;
@@ -157,21 +156,21 @@ public class PlayerSkillsView : MonoBehaviour
         imageBar.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, value * 19.5f);
         imageBar.rectTransform.anchoredPosition = new Vector2(value * 0.84f, imageBar.rectTransform.anchoredPosition.y);
         // This constructor sets alpha to 1, so the alpha of StartColor is ignored.
-        _tempColor = new Color(StartColor.r, StartColor.g, StartColor.b);
+        var color = new Color(StartColor.r, StartColor.g, StartColor.b);
         // Green rises by value/130 until it reaches red, then red falls by the excess. For
         // example, r=0.8, g=0.2 and value 100 give g=0.8, r≈0.63.
-        float sum = (float)value / 130;
+        float colorGap = (float)value / 130;
 
-        if (StartColor.g + sum < StartColor.r)
+        if (StartColor.g + colorGap < StartColor.r)
         {
-            _tempColor.g = StartColor.g + sum;
+            color.g = StartColor.g + colorGap;
         }
         else
         {
-            _tempColor.g = StartColor.r;
-            _tempColor.r = StartColor.r - (sum - (StartColor.r - StartColor.g));
+            color.g = StartColor.r;
+            color.r = StartColor.r - (colorGap - (StartColor.r - StartColor.g));
         }
-        imageBar.color = _tempColor;
+        imageBar.color = color;
     }
 
     public void UpdateLevelProgressBar(int exp)
@@ -179,14 +178,14 @@ public class PlayerSkillsView : MonoBehaviour
         StartCoroutine(UpdateLevelCoroutine(exp));
     }
 
-    private IEnumerator UpdateLevelCoroutine(int ExpirienceGainedDuringLastRound)
+    private IEnumerator UpdateLevelCoroutine(int expirienceGainedDuringLastRound)
     {
         yield return new WaitForSeconds(0.4f);
         // The gain is measured against the stored total before this round's experience is added.
         // Saving first would leave a gain of zero.
-        _valueToAddToExperiencePoints = (int) (GetLevelProgresGainedInLastRound(ExpirienceGainedDuringLastRound)*100);
+        _valueToAddToExperiencePoints = (int) (GetLevelProgressGainedInLastRound(expirienceGainedDuringLastRound)*100);
         Debug.Log("stad");
-        PlayerSkillsPrefs.ExperiencePoints += ExpirienceGainedDuringLastRound;
+        PlayerSkillsPrefs.ExperiencePoints += expirienceGainedDuringLastRound;
 
         _startedAdding = true;
     }
@@ -199,23 +198,18 @@ public class PlayerSkillsView : MonoBehaviour
 
     private int GetLevelFromExp(int exp)
     {
-        float levelFromExp = GetLevelFromExperience(exp);
         // The cast truncates, so 5.46 gives level 5.
-        return (int)levelFromExp;
+        return (int)GetLevelFromExperience(exp);
     }
 
     private int GetNextLevelProgressFromExp(int exp)
     {
-        float levelFromExp = GetLevelFromExperience(exp);
-
-        float levelFromExpTrunkedToIntAndMoved = (levelFromExp % 1) * 100f;
-        return (int) levelFromExpTrunkedToIntAndMoved;
+        return (int)((GetLevelFromExperience(exp) % 1) * 100f);
     }
 
-    private float GetLevelProgresGainedInLastRound(int exp)
+    private float GetLevelProgressGainedInLastRound(int exp)
     {
-        float levelGainedInLastRound = GetLevelFromExperience(PlayerSkillsPrefs.ExperiencePoints + exp) - GetLevelFromExperience(PlayerSkillsPrefs.ExperiencePoints);
-        return levelGainedInLastRound;
+        return GetLevelFromExperience(PlayerSkillsPrefs.ExperiencePoints + exp) - GetLevelFromExperience(PlayerSkillsPrefs.ExperiencePoints);
     }
 
     /// <summary>
@@ -224,10 +218,10 @@ public class PlayerSkillsView : MonoBehaviour
     /// </summary>
     private float GetLevelFromExperience(int exp)
     {
-        float Alpha = 0.1201f;
-        float Beta = 0.5525f;
+        float alpha = 0.1201f;
+        float beta = 0.5525f;
 
-        float levelFromExp = Alpha * Mathf.Pow((float)(exp), Beta);
+        float levelFromExp = alpha * Mathf.Pow(exp, beta);
         return Mathf.Round(levelFromExp * 100f) / 100f;
     }
     #endregion

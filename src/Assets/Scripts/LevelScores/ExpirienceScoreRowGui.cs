@@ -90,18 +90,18 @@ namespace Assets.Scripts.LevelScores
             imageBar.rectTransform.anchoredPosition = new Vector2(value * 0.84f, imageBar.rectTransform.anchoredPosition.y);
             var color = new Color(this.StartColor.r, this.StartColor.g, this.StartColor.b);
             // Progress of 130 would add a full 1.0 to green; e.g. 65 adds 0.5.
-            var addRedPercentage = (float)value / 130;
+            var colorGap = (float)value / 130;
 
             // Green rises until it reaches red, then red falls by the excess, moving the color
             // from red toward green.
-            if (this.StartColor.g + addRedPercentage < this.StartColor.r)
+            if (this.StartColor.g + colorGap < this.StartColor.r)
             {
-                color.g = this.StartColor.g + addRedPercentage;
+                color.g = this.StartColor.g + colorGap;
             }
             else
             {
                 color.g = this.StartColor.r;
-                color.r = this.StartColor.r - (addRedPercentage - (this.StartColor.r - this.StartColor.g));
+                color.r = this.StartColor.r - (colorGap - (this.StartColor.r - this.StartColor.g));
             }
             imageBar.color = color;
         }
