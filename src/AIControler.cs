@@ -254,15 +254,15 @@ public class AIControler : MonoBehaviour
         avoidingObject = false;
     }
 
-    public void Hit(Vector3 hitVector, float damage, Assets.DeathInfo deatInfo)
+    public void Hit(Vector3 hitVector, float damage, Assets.DeathInfo deathInfo)
     {
         // Keeps the kill from being registered twice once dead.
         if (!isAlive)
             return;
         // 200 is twice the starting health of 100, so a headshot kills outright.
-        if (deatInfo.WasHeadShot)
+        if (deathInfo.WasHeadShot)
             damage = 200;
-        deatInfo.ZombieType = ZombieType;
+        deathInfo.ZombieType = ZombieType;
 
         if (ZombieType != Assets.ZombieType.Zombie)
             activateRunAfterHit = true;
@@ -279,9 +279,9 @@ public class AIControler : MonoBehaviour
         if (health <= 0)
         {
             isAlive = false;
-            Game.BadgesController.IncreseProgressToCompletBadge(deatInfo);
-            Game.QuestController.RegisterQuestEvent(deatInfo);
-            Game.RoundStatsController.RegisterZombieKilled(deatInfo);
+            Game.BadgesController.IncreseProgressToCompletBadge(deathInfo);
+            Game.QuestController.RegisterQuestEvent(deathInfo);
+            Game.RoundStatsController.RegisterZombieKilled(deathInfo);
             Dead(0, hitVector);
         }
         else if (movingType != MovingType.Crawl)

@@ -7,11 +7,11 @@ public class CurrentRoundScoreView : MonoBehaviour {
     public Text PointsText;
     private int _points;
     private double _enlarge;
-    private int _orignalFontSize;
+    private int _originalFontSize;
 
 	// Use this for initialization
 	void Start () {
-        _orignalFontSize = PointsText.fontSize;
+        _originalFontSize = PointsText.fontSize;
 	}
 	
 	// Update is called once per frame
@@ -21,7 +21,7 @@ public class CurrentRoundScoreView : MonoBehaviour {
             // _enlarge falls by 80 per second, so the 40-point bump from AddPoints shrinks back to
             // the size saved in Start in about half a second.
             _enlarge -= Time.deltaTime * 80;
-            PointsText.fontSize = _orignalFontSize + (int)_enlarge;
+            PointsText.fontSize = _originalFontSize + (int)_enlarge;
         }
 	}
 
@@ -32,7 +32,7 @@ public class CurrentRoundScoreView : MonoBehaviour {
     public void AddPoints()
     {
         _points++;
-        PointsText.text = _points.ToString(); ;
+        PointsText.text = _points.ToString();
         _enlarge = 40;
         PointsText.fontSize += 40;
     }

@@ -77,9 +77,9 @@ public class RoundStats : MonoBehaviour
 
         // For example, 12 kills with a multiplier of 5 give 60 $. Money is added each time this
         // runs.
-        int MoneyEarned = ZombieKilled * MoneyEarnedMultiplier;
-        MoneyEarnedText.text = MoneyEarned + " $";
-        Assets.STORE.Inventory.Money += MoneyEarned;
+        int moneyEarned = ZombieKilled * MoneyEarnedMultiplier;
+        MoneyEarnedText.text = moneyEarned + " $";
+        Assets.STORE.Inventory.Money += moneyEarned;
         _playerSkills.UpdateLevelProgressBar(expSum);
     }
 
