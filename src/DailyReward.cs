@@ -26,11 +26,11 @@ public class DailyReward : MonoBehaviour {
     public int Reward3Money;
     public int Reward4Money;
 
-    private DateTime _reward2TimeLeft;
-    private DateTime _reward3TimeLeft;
-    private DateTime _reward4TimeLeft;
+    private DateTime _reward2DueTime;
+    private DateTime _reward3DueTime;
+    private DateTime _reward4DueTime;
 
-    private TimeSpan _deltaTime;
+    private TimeSpan _timeLeft;
 
     private bool _isCountingTimeForReward2;
     private bool _timeCountingReward3;
@@ -54,17 +54,17 @@ public class DailyReward : MonoBehaviour {
             if (GamePrefs.HasKey("timeCountingReward2"))
             {
                 _isCountingTimeForReward2 = GamePrefs.GetInt("timeCountingReward2") == 1;
-                _reward2TimeLeft = GamePrefs.GetTimeFromPrefs("Reward2");
+                _reward2DueTime = GamePrefs.GetTimeFromPrefs("Reward2");
             }
             if (PlayerPrefs.HasKey("timeCountingReward3"))
             {
                 _timeCountingReward3 = PlayerPrefs.GetInt("timeCountingReward3") == 1;
-                _reward3TimeLeft = GamePrefs.GetTimeFromPrefs("Reward3");
+                _reward3DueTime = GamePrefs.GetTimeFromPrefs("Reward3");
             }
             if (PlayerPrefs.HasKey("timeCountingReward4"))
             {
                 _timeCountingReward4 = PlayerPrefs.GetInt("timeCountingReward4") == 1;
-                _reward4TimeLeft = GamePrefs.GetTimeFromPrefs("Reward4");
+                _reward4DueTime = GamePrefs.GetTimeFromPrefs("Reward4");
             }
         }
         catch (Exception)
@@ -116,30 +116,30 @@ public class DailyReward : MonoBehaviour {
         {
             // The target time is compared with DateTime.Now, so changing the device clock changes
             // the wait.
-            _deltaTime = _reward2TimeLeft - DateTime.Now;
-            Reward2TimeLeftText.text = GetTimeFormat(_deltaTime);
+            _timeLeft = _reward2DueTime - DateTime.Now;
+            Reward2TimeLeftText.text = GetTimeFormat(_timeLeft);
 
             // The claim button appears once the remaining time reaches zero, and the countdown
             // text hides at the same moment.
-            GetButton2.SetActive(_deltaTime.TotalSeconds <= 0);
-            Reward2TimeLeftText.gameObject.SetActive(_deltaTime.TotalSeconds > 0);
+            GetButton2.SetActive(_timeLeft.TotalSeconds <= 0);
+            Reward2TimeLeftText.gameObject.SetActive(_timeLeft.TotalSeconds > 0);
             
         }
         if (_timeCountingReward3)
         {
-            _deltaTime = _reward3TimeLeft - DateTime.Now;
-            Reward3TimeLeftText.text = GetTimeFormat(_deltaTime);
+            _timeLeft = _reward3DueTime - DateTime.Now;
+            Reward3TimeLeftText.text = GetTimeFormat(_timeLeft);
 
-            GetButton3.SetActive(_deltaTime.TotalSeconds <= 0);
-            Reward3TimeLeftText.gameObject.SetActive(_deltaTime.TotalSeconds > 0);
+            GetButton3.SetActive(_timeLeft.TotalSeconds <= 0);
+            Reward3TimeLeftText.gameObject.SetActive(_timeLeft.TotalSeconds > 0);
         }
         if (_timeCountingReward4)
         {
-            _deltaTime = _reward4TimeLeft - DateTime.Now;
-            Reward4TimeLeftText.text = GetTimeFormat(_deltaTime);
+            _timeLeft = _reward4DueTime - DateTime.Now;
+            Reward4TimeLeftText.text = GetTimeFormat(_timeLeft);
 
-            GetButton4.SetActive(_deltaTime.TotalSeconds <= 0);
-            Reward4TimeLeftText.gameObject.SetActive(_deltaTime.TotalSeconds > 0);
+            GetButton4.SetActive(_timeLeft.TotalSeconds <= 0);
+            Reward4TimeLeftText.gameObject.SetActive(_timeLeft.TotalSeconds > 0);
         }
     }
 
@@ -154,8 +154,8 @@ public class DailyReward : MonoBehaviour {
         Inventory.Money += Reward1Money;
         moneyRewardPopUp.ShowMoneyReward(Reward1Money);
         // The reward 2 deadline is 24 hours after reward 1 is claimed.
-        _reward2TimeLeft = DateTime.Now.AddHours(24);
-        GamePrefs.SaveTimeToPrefs("Reward2", _reward2TimeLeft);
+        _reward2DueTime = DateTime.Now.AddHours(24);
+        GamePrefs.SaveTimeToPrefs("Reward2", _reward2DueTime);
         GetButton1.SetActive(false);
         _isCountingTimeForReward2 = true;
         PlayerPrefs.SetInt("timeCountingReward2", 1);
@@ -170,8 +170,8 @@ public class DailyReward : MonoBehaviour {
         GetButton2.SetActive(false);
         // Reward 3 is due 48 hours after reward 2, so the total wait from reward 1 can be 72 hours
         // or more.
-        _reward3TimeLeft = DateTime.Now.AddHours(48);
-        GamePrefs.SaveTimeToPrefs("Reward3", _reward3TimeLeft);
+        _reward3DueTime = DateTime.Now.AddHours(48);
+        GamePrefs.SaveTimeToPrefs("Reward3", _reward3DueTime);
         _isCountingTimeForReward2 = false;
         _timeCountingReward3 = true;
         Reward2TimeLeftText.text = string.Empty;
@@ -186,8 +186,8 @@ public class DailyReward : MonoBehaviour {
         moneyRewardPopUp.ShowMoneyReward(Reward3Money);
         GetButton3.SetActive(false);
         // Reward 4 is due 72 hours after reward 3.
-        _reward4TimeLeft = DateTime.Now.AddHours(72);
-        GamePrefs.SaveTimeToPrefs("Reward4", _reward4TimeLeft);
+        _reward4DueTime = DateTime.Now.AddHours(72);
+        GamePrefs.SaveTimeToPrefs("Reward4", _reward4DueTime);
         _timeCountingReward3 = false;
         _timeCountingReward4 = true;
         Reward3TimeLeftText.text = string.Empty;
