@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Assets._AGame.Game.Settings;
 using Assets.Scripts.Player;
 
 public class SettingsController : MonoBehaviour
@@ -39,7 +40,7 @@ public class SettingsController : MonoBehaviour
         // An empty string means no choice has been saved yet, so it defaults to Medium.
         if (PlayerSettingsPrefs.GraphicsQuality == string.Empty)
         {
-            PlayerSettingsPrefs.GraphicsQuality = "Medium";
+            PlayerSettingsPrefs.GraphicsQuality = QualityModes.Medium;
         }
         GraphicsQualityText.text = PlayerSettingsPrefs.GraphicsQuality;
         SetColor(GraphicsQualityText);
@@ -105,21 +106,21 @@ public class SettingsController : MonoBehaviour
     public void ChangeGraphicsQuality()
     {
         // Cycles Low → Medium → High → Low. Any other stored value resets to Medium.
-        if (PlayerSettingsPrefs.GraphicsQuality == "Low")
+        if (PlayerSettingsPrefs.GraphicsQuality == QualityModes.Low)
         {
-            PlayerSettingsPrefs.GraphicsQuality = "Medium";
+            PlayerSettingsPrefs.GraphicsQuality = QualityModes.Medium;
         }
-        else if (PlayerSettingsPrefs.GraphicsQuality == "Medium")
+        else if (PlayerSettingsPrefs.GraphicsQuality == QualityModes.Medium)
         {
-            PlayerSettingsPrefs.GraphicsQuality = "High";
+            PlayerSettingsPrefs.GraphicsQuality = QualityModes.High;
         }
-        else if (PlayerSettingsPrefs.GraphicsQuality == "High")
+        else if (PlayerSettingsPrefs.GraphicsQuality == QualityModes.High)
         {
-            PlayerSettingsPrefs.GraphicsQuality = "Low";
+            PlayerSettingsPrefs.GraphicsQuality = QualityModes.Low;
         }
         else
         {
-            PlayerSettingsPrefs.GraphicsQuality = "Medium";
+            PlayerSettingsPrefs.GraphicsQuality = QualityModes.Medium;
         }
         GraphicsQualityText.text = PlayerSettingsPrefs.GraphicsQuality;
         SetColor(GraphicsQualityText);
@@ -131,11 +132,11 @@ public class SettingsController : MonoBehaviour
     /// </summary>
     private void SetColor(Text txt)
     {
-        if (txt.text == "Low")
+        if (txt.text == QualityModes.Low)
             txt.color = Low;
-        if (txt.text == "Medium")
+        if (txt.text == QualityModes.Medium)
             txt.color = Medium;
-        if (txt.text == "High")
+        if (txt.text == QualityModes.High)
             txt.color = High;
     }
 
