@@ -101,7 +101,7 @@ public class VehicleController : MonoBehaviour
         imageBar.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, value * 19.5f);
 
         imageBar.rectTransform.anchoredPosition = new Vector2(value * 0.84f, imageBar.rectTransform.anchoredPosition.y);
-        Color c = new Color(StartColor.r, StartColor.g, StartColor.b);
+        Color color = new Color(StartColor.r, StartColor.g, StartColor.b);
 
         // Green rises with durability until it reaches red, then red drops by the excess. With
         // StartColor r=0.5, g=0 and value 100, colorGap is about 0.769, so g becomes 0.5 and r
@@ -109,14 +109,14 @@ public class VehicleController : MonoBehaviour
         float colorGap = value / 130f;
         if (StartColor.g + colorGap < StartColor.r)
         {
-            c.g = StartColor.g + colorGap;
+            color.g = StartColor.g + colorGap;
         }
         else
         {
-            c.g = StartColor.r;
-            c.r = StartColor.r-(colorGap-(StartColor.r - StartColor.g));
+            color.g = StartColor.r;
+            color.r = StartColor.r-(colorGap-(StartColor.r - StartColor.g));
         }
-        imageBar.color = c;
+        imageBar.color = color;
     }
 
 
